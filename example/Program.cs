@@ -10,11 +10,12 @@ LightWidget light = UnityEngine.Object.FindObjectOfType<LightWidget>();
 string line;
 while ((line = Console.ReadLine()) != null) {
 	line = line.Trim();
+	ButtonWidget button = Scene.button(gameController, line);
 	if (float.TryParse(line, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds)) {
 		Scene.passTime(seconds);
 	}
-	else if (Scene.button(gameController, line) != null) {
-		Scene.button(gameController, line).press();
+	else if (button != null) {
+		button.press();
 	}
 	else {
 		Console.WriteLine("No such button: " + line);
