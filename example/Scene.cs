@@ -26,6 +26,8 @@ public static class Scene {
 		}
 
 		new GameObject("TrackManager").AddComponent<TrackManager>().gameController = gameController;
+		// As Unity does on loading a scene, the behaviours start before the player can press anything.
+		EngineLoop.RunFrame(0);
 		return gameController;
 	}
 

@@ -89,6 +89,7 @@ public class Track_DoThen : Track {
         if (signallingWidget == input1Widget) {
 			_conditionTriggered = true;
 
+            input1TimerRunning = false;
             input2TimerRunning = true;
         }
 
@@ -131,12 +132,13 @@ public class Track_DoThen : Track {
         if (input2TimerRunning)
         {
             input2Timer += Time.deltaTime;
-            // A second-step timeout only stops this timer. No failure is reported, and the track
-            // still waits for input2.
+            // A second-step timeout, like the first, reports failure and finishes the track.
             if (input2Timer > gameController.timeToWait)
             {
+                gameController.reportTrackSuccess(false, this);
                 input2TimerRunning = false;
                 input2Timer = 0f;
+                finish();
             }
         }
     }

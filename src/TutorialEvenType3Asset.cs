@@ -42,7 +42,9 @@ public class TrackManager : MonoBehaviour {
     // Use this for initialization
     void Start () {
         Debug.Log("TrackManager.Start()");
-		gameObject.AddComponent<TrackGenerator>();
+		if (GetComponent<TrackGenerator>() == null) {
+			gameObject.AddComponent<TrackGenerator>();
+		}
 		this.trackGenerator = GetComponent<TrackGenerator>();
 	}
 	
@@ -58,6 +60,10 @@ public class TrackManager : MonoBehaviour {
     public void restart()
     {
         Debug.Log("Restart");
+        finish();
+        timer = 0;
+        errorTimer = 0;
+        currentCognitiveLoad = 0;
         Start();
     }
 
@@ -135,6 +141,8 @@ public class TrackManager : MonoBehaviour {
     private void finish () {
         foreach (Track t in activeTracks) {t.finish ();}
         activeTracks.Clear();
+        foreach (Track t in activeErrorTracks) {t.finish ();}
+        activeErrorTracks.Clear();
     }
 
     public delegate void fReceiveEvent(Event e);

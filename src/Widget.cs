@@ -15,7 +15,7 @@ public class Widget : MonoBehaviour {
 	public Track trackToReportTo;
 	public GameControler gameController;
 
-	public System.Random rnd = new System.Random();// create our own instance of random to avoid them starting at the same place
+	public System.Random rnd = new System.Random(Guid.NewGuid().GetHashCode());// create our own instance of random to avoid them starting at the same place
 
 	/// <summary>
 	/// Binds the widget to one track and reserves it. clearTargetValue undoes both.

@@ -35,6 +35,17 @@ public class GameTests {
 		Assert.Equal(0, trackManager.getNumberOfActiveTracks());
 		Assert.Equal(0, trackManager.currentCognitiveLoad);
 
+		// restart ends the live track, gives its load and widget back and starts the interval anew.
+		Scene.passTime(15);
+		Assert.Equal(1, trackManager.getNumberOfActiveTracks());
+		trackManager.restart();
+		Assert.Equal(0, trackManager.getNumberOfActiveTracks());
+		Assert.Equal(0, trackManager.currentCognitiveLoad);
+		Assert.True(Scene.button(gameController, "red").isAvailable);
+		Assert.Single(trackManager.gameObject.GetComponentsInChildren<TrackGenerator>());
+		Scene.passTime(6);
+		Assert.Equal(0, trackManager.getNumberOfActiveTracks());
+
 		gameController.gameEnded = true;
 		Scene.passTime(20);
 		Assert.Equal(0, trackManager.getNumberOfActiveTracks());
@@ -78,6 +89,11 @@ public class GameTests {
 		Scene.passTime(21);
 		Assert.Equal(3, gameController.mistakes);
 		Assert.True(gameController.gameEnded);
+
+		// The scene's behaviours have started before the player can press anything.
+		gameController = Scene.build(new[] { "red" }, false);
+		Scene.button(gameController, "red").press();
+		Assert.Equal(1, gameController.mistakes);
 	}
 
 	[Fact]
@@ -136,6 +152,23 @@ public class GameTests {
 		runTrack(slowTrack, 10.5f);
 		Assert.Equal(2, gameController.mistakes);
 		Assert.True(red.isAvailable && green.isAvailable);
+
+		// Each step has its own timeToWait: a second step past the first one's is still in time,
+		// and a second step too slow fails.
+		Track_DoThen stepTrack = new Track_DoThen(gameController, false);
+		first = stepTrack.getInstruction().StartsWith("Press red") ? red : green;
+		second = first == red ? green : red;
+		runTrack(stepTrack, 5);
+		first.press();
+		runTrack(stepTrack, 6);
+		second.press();
+		Assert.Equal(2, gameController.score);
+		Assert.Equal(2, gameController.mistakes);
+		stepTrack = new Track_DoThen(gameController, false);
+		(stepTrack.getInstruction().StartsWith("Press red") ? red : green).press();
+		runTrack(stepTrack, 10.5f);
+		Assert.Equal(3, gameController.mistakes);
+		Assert.True(stepTrack.finished && red.isAvailable && green.isAvailable);
 	}
 
 	[Fact]
