@@ -59,7 +59,7 @@ public class Track_Do : Track {
         string s = inputWidget.getTargetValueInstruction();
         // Only the first letter is upper-cased. For example, "press red" becomes "Press red NOW".
         // An empty instruction would throw at [0].
-        return s.ToString().ToUpper()[0] + s.Substring(1) + " NOW";
+        return s.ToUpper()[0] + s.Substring(1) + " NOW";
 	}
 	
 	public override void finish() {

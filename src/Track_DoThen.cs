@@ -67,7 +67,7 @@ public class Track_DoThen : Track {
 	public override string getInstruction() {
         string s = input1Widget.getTargetValueInstruction();
         // For example, "press red" and "turn dial" give "Press red, \nthen turn dial".
-        return s.ToString().ToUpper()[0] + s.Substring(1) + ", \nthen " + input2Widget.getTargetValueInstruction();
+        return s.ToUpper()[0] + s.Substring(1) + ", \nthen " + input2Widget.getTargetValueInstruction();
 	}
 	
 	public override void finish() {
